@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace Models
+{
+    public class Boat
+    {
+        public List<string> BoatList;
+    }
+}

@@ -1,0 +1,14 @@
+namespace Models
+{
+    public enum ScreenSource
+    {
+        Camera,
+        VGA
+    }
+
+    public enum IOControlCategory
+    {
+        None,
+        Serial
+    }
+}
