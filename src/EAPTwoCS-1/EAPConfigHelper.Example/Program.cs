@@ -13,7 +13,7 @@ namespace EAPConfigHelper.Example
         {
             if (!ConfigHelper.InitializeFromXml(new ShareMemManager()))
             {
-                Console.WriteLine("Loading ConfigData/EAPUIConfig.xml failed, see Log/Error.log");
+                Console.WriteLine("Loading ConfigData/EAPUIConfig.xml failed");
                 return 1;
             }
             Console.WriteLine($"App {ConfigHelper.AppID}, machine type {ConfigHelper.EquipmentType}");
