@@ -157,6 +157,9 @@ namespace EAPConfigHelper.Tests
             ConfigHelper.dictBoatSetting = new Dictionary<string, Boat>();
             ConfigHelper.InitBoat();
             Assert.Empty(ConfigHelper.dictBoatSetting);
+            Boat boats = new Boat { BoatList = new List<string> { "BT009" } };
+            Assert.True(ConfigHelper.SaveBoatConfig(new Dictionary<string, Boat> { { "LSL01", boats } }));
+            Assert.Equal(boats.BoatList, Equipments.dictNameToEquipment["LSL01"].boatList);
         }
 
         [Fact]
@@ -171,6 +174,9 @@ namespace EAPConfigHelper.Tests
             ConfigHelper.dictPPIDSetting = new Dictionary<string, Boat>();
             ConfigHelper.InitPPID();
             Assert.Empty(ConfigHelper.dictPPIDSetting);
+            Boat ppids = new Boat { BoatList = new List<string> { "PPID-Z" } };
+            Assert.True(ConfigHelper.SavePPIDConfig(new Dictionary<string, Boat> { { "LSL01", ppids } }));
+            Assert.Equal(ppids.BoatList, Equipments.dictNameToEquipment["LSL01"].ppidList);
         }
 
         [Fact]
@@ -186,6 +192,10 @@ namespace EAPConfigHelper.Tests
             EquipSettings none = ConfigHelper.LoadRunSetting("LSL09");
             Assert.Null(none.strMainEquipName);
             Assert.Empty(none.listEquipSetting);
+
+            File.WriteAllText("Recipe/LSL01/Setting.dat", "null");
+            Assert.True(ConfigHelper.InitializeFromXml());
+            Assert.Empty(ConfigHelper.dictEquipSetting["LSL01"].listEquipSetting);
         }
 
         [Fact]

@@ -320,7 +320,7 @@ namespace EAPConfigHelper
                 string strQualityConfig = configPath + "/Setting.dat";
                 if (File.Exists(strQualityConfig))
                 {
-                    return JsonIOTool.ReadJsonFrom<EquipSettings>(strQualityConfig);
+                    return JsonIOTool.ReadJsonFrom<EquipSettings>(strQualityConfig) ?? new EquipSettings();
                 }
             }
             catch (Exception err)
@@ -420,7 +420,7 @@ namespace EAPConfigHelper
                             Equipments.DefaultEquipList[i].boatList = new List<string>(listSetting[key].BoatList);
                         }
                     }
-                    if (dictEquipSetting.ContainsKey(key))
+                    if (dictBoatSetting.ContainsKey(key))
                     {
                         dictBoatSetting[key].BoatList = new List<string>(listSetting[key].BoatList);
                     }
@@ -451,7 +451,7 @@ namespace EAPConfigHelper
                             Equipments.DefaultEquipList[i].ppidList = new List<string>(listSetting[key].BoatList);
                         }
                     }
-                    if (dictEquipSetting.ContainsKey(key))
+                    if (dictPPIDSetting.ContainsKey(key))
                     {
                         dictPPIDSetting[key].BoatList = new List<string>(listSetting[key].BoatList);
                     }
