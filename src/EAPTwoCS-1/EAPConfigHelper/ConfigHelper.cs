@@ -141,8 +141,7 @@ namespace EAPConfigHelper
 
                     if (!dictEquipSetting.ContainsKey(equip.EquipName))
                     {
-                        EquipSettings item = new EquipSettings();
-                        item = LoadRunSetting(equip.EquipName);
+                        EquipSettings item = LoadRunSetting(equip.EquipName);
                         item.strMainEquipName = equip.EquipName;
                         dictEquipSetting.Add(item.strMainEquipName, item);
                     }
