@@ -408,7 +408,6 @@ namespace EAPConfigHelper
         {
             try
             {
-                bool bSave = true;
                 foreach (string key in listSetting.Keys)
                 {
                     for (int i = 0; i < Equipments.DefaultEquipList.Count; i++)
@@ -426,7 +425,7 @@ namespace EAPConfigHelper
                    
                 }
                 
-                return bSave;
+                return true;
             }
             catch (Exception err)
             {
@@ -439,7 +438,6 @@ namespace EAPConfigHelper
         {
             try
             {
-                bool bSave = true;
                 foreach (string key in listSetting.Keys)
                 {
                     for (int i = 0; i < Equipments.DefaultEquipList.Count; i++)
@@ -456,7 +454,7 @@ namespace EAPConfigHelper
                     }
                 }
 
-                return bSave;
+                return true;
             }
             catch (Exception err)
             {
