@@ -207,7 +207,7 @@ namespace EAPConfigHelper
                 iMaxMESTimeOut = Convert.ToInt32(xmlConfigs.SelectSingleNode("Mes/MesTimeout").InnerXml.Trim());
                 iMaxMESTry = Convert.ToInt32(xmlConfigs.SelectSingleNode("Mes/MesTry").InnerXml.Trim());
                 runMode = Convert.ToInt32(xmlConfigs.SelectSingleNode("Mes/RunMode").InnerXml.Trim());
-                Source = (ScreenSource)Enum.Parse((typeof(ScreenSource)), xmlConfigs.SelectSingleNode("ScreenSource").InnerXml.Trim());
+                Source = (ScreenSource)Enum.Parse(typeof(ScreenSource), xmlConfigs.SelectSingleNode("ScreenSource").InnerXml.Trim());
 
                 foreach (XmlNode xn in xmlConfigs.SelectSingleNode("Display/LotInfo").ChildNodes)
                 {
@@ -224,7 +224,7 @@ namespace EAPConfigHelper
                 deleteFrequency = Convert.ToInt32(removeScreen.Attributes["frequency"].Value);
                 deleteTimeHour = Convert.ToInt32(removeScreen.Attributes["hour"].Value);
                 deleteTimeMin = Convert.ToInt32(removeScreen.Attributes["min"].Value);
-                ioBrand = (IOControlCategory)Enum.Parse((typeof(IOControlCategory)), xmlConfigs.SelectSingleNode("IOControl/Category").InnerXml.Trim());
+                ioBrand = (IOControlCategory)Enum.Parse(typeof(IOControlCategory), xmlConfigs.SelectSingleNode("IOControl/Category").InnerXml.Trim());
                 IOOnOffTime = Convert.ToInt32(xmlConfigs.SelectSingleNode("IOControl/OnOffDuration").InnerXml.Trim());
                 foreach (XmlNode node in xmlConfigs.SelectSingleNode("Coms").ChildNodes)
                 {
