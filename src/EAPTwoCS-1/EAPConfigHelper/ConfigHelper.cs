@@ -485,23 +485,23 @@ namespace EAPConfigHelper
         private static CameraLocation SetCameraLocation()
         {
             cameraLocation = new CameraLocation();
-            foreach (var lotName in _LotIDPosition.Keys)
+            foreach (var positionName in _LotIDPosition.Keys)
             {
-                if (lotName.Equals("LeftTop"))
+                if (positionName.Equals("LeftTop"))
                 {
-                    cameraLocation.left_top = _LotIDPosition[lotName];
+                    cameraLocation.left_top = _LotIDPosition[positionName];
                 }
-                else if (lotName.Equals("RightTop"))
+                else if (positionName.Equals("RightTop"))
                 {
-                    cameraLocation.right_top = _LotIDPosition[lotName];
+                    cameraLocation.right_top = _LotIDPosition[positionName];
                 }
-                else if (lotName.Equals("LeftButtom"))
+                else if (positionName.Equals("LeftButtom"))
                 {
-                    cameraLocation.left_buttom = _LotIDPosition[lotName];
+                    cameraLocation.left_buttom = _LotIDPosition[positionName];
                 }
-                else if (lotName.Equals("RightButtom"))
+                else if (positionName.Equals("RightButtom"))
                 {
-                    cameraLocation.right_buttom = _LotIDPosition[lotName];
+                    cameraLocation.right_buttom = _LotIDPosition[positionName];
                 }
             }
             if (cameraLocation.left_top == null ||
